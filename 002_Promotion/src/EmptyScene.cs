@@ -7,7 +7,7 @@ public class EmptyScene : MonoBehaviour
 	
 	void Start () 
 	{	
-        DWATTLight.logEvent("LoadCompleteTime", Time.realtimeSinceStartup.ToString(), "IN");
+        DWATTHelper.logEvent("LoadCompleteTime", Time.realtimeSinceStartup.ToString(), "IN");
 		Application.LoadLevel("Play");
 		StretchScale();
 		

@@ -203,7 +203,7 @@ public class StorePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 		{
 			for (int index = 0; index < items.Length; index++) 
 			{
-				ShopItem shopItem = Context.UncleBill.GetShopItemByPriceID (items [index]);
+				ShopItem shopItem = PriveLio.Context.UncleBill.GetShopItemByPriceID (items [index]);
 
 				if (shopItem != null && shopItem.consumable == false) 
 				{

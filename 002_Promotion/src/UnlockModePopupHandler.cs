@@ -70,11 +70,10 @@ public class UnlockModePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	private void UpdateUI( BJConst.GAME_MODE _mode )
 	{
-		// Shows only modes[mode - 2]; e.g. mode value 3 shows modes[1]. A mode value below 2 hides
-		// every picture.
+		// Shows only modes[mode], the picture of that mode.
 		for( int i=0; i<modes.Length; ++i )
 		{
-			modes[i].SetActive( ( i == ( (int)_mode - 2 ) ? true : false ));
+			modes[i].SetActive( ( i == (int)_mode ? true : false ));
 		}
 	}
 

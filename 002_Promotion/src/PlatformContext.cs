@@ -1,0 +1,8 @@
+public class PlatformContext
+{
+	public enum StoreType
+	{
+		GoogleStore,
+		AmazonStore
+	}
+}
