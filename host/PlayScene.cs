@@ -10,6 +10,8 @@ public static class PlayScene
 
 	public static void Build()
 	{
+		Node( "Director", new GameObject( "1.Director" ) );
+
 		Popup<AboutPopupHandler>( "AboutPopup" );
 		Popup<UpdateNoticePopupHandler>( "UpdateNoticePopup" );
 

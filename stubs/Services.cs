@@ -76,7 +76,7 @@ public static class SocialInfoReporter
 
 public static class ResumeAdManager
 {
-	public static void DeInitialize( GameObject director ) { Console.WriteLine( "[ads] resume ads off" ); }
+	public static void DeInitialize( GameObject director ) { Console.WriteLine( "[ads] resume ads off on " + director.name ); }
 }
 
 public static class AdManagerV3

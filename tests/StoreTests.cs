@@ -85,6 +85,7 @@ public class StoreTests : GameTest
 		Run( "tap OnClickBuyGem4950", "wait 0.1" );
 		Assert.Equal( 5000, Wallet.GetItemCount( "gem" ) );
 		Assert.Equal( "5,000", GemLabel );
+		Assert.Contains( "[ads] resume ads off on Director", Output );
 
 		Run( "tap OnClickBuyRemoveAds" );
 		Assert.Equal( 1, Wallet.GetItemCount( "adfree" ) );
