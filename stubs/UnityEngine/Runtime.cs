@@ -30,7 +30,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return (float)( DateTime.Now - Process.GetCurrentProcess().StartTime ).TotalSeconds; } }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
