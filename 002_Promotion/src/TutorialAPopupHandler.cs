@@ -131,6 +131,7 @@ public class TutorialAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	public void OnLeavePopup()
 	{
 		BlockJam.OnGetRemoveableLines -= OnGetRemoveableLines;
+		BlockJam.OnUpdateScore -= OnUpdateScore;
 	}
 
 

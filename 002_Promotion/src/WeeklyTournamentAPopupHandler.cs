@@ -106,8 +106,8 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 
 	public void OnLeavePopup ()
 	{
-		// Stopping by name only works because line 355 starts this coroutine with the same string
-		// name.
+		// Stopping by name only works because coUpdateWeeklyTournamentData starts this coroutine
+		// with the same string name.
 		StopCoroutine("coUpdateTimeLeftFromServerTime");
 	}
 
@@ -373,7 +373,8 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 		// =====================
 		string serverTimeString = (string)rootTable["time"];
 		// The countdown uses the server's time, not the device clock. It also sets serverDate,
-		// which line 401 reads right after this call.
+		// which the winner check below reads. A countdown from an earlier fetch stops first.
+		StopCoroutine("coUpdateTimeLeftFromServerTime");
 		StartCoroutine("coUpdateTimeLeftFromServerTime", serverTimeString);
 
 

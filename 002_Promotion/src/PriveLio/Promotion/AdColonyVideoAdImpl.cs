@@ -17,9 +17,9 @@ namespace PriveLio.Promotion
             string version = NativeInterface.GetBundleVersion();
             
             AdColony.Configure(version, appId, zoneIds);
-            // Only the rewarded path reports back; a plain ad shown through ShowVideoAd never
-            // invokes closeCallback from this class, so onClosed fires only after V4VC results.
+            // A rewarded ad reports back through its V4VC result, a plain ad when its video finishes.
             AdColony.OnV4VCResult += new AdColony.V4VCResultDelegate(V4VCResult);
+            AdColony.OnVideoFinished += new AdColony.VideoFinishedDelegate(VideoFinished);
         }
         
         protected override bool IsAvailableImpl() {
@@ -42,6 +42,13 @@ namespace PriveLio.Promotion
         private void V4VCResult(bool success, string name, int amount)
         {
             Platform.SafeCallback(this.closeCallback, success);
+        }
+
+        private void VideoFinished(bool adShown)
+        {
+            if (!isReward) {
+                Platform.SafeCallback(this.closeCallback, adShown);
+            }
         }
     }
 }
