@@ -20,7 +20,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	private static void Write(Data.GameData obj, ProtoBuf.ProtoWriter dest) {
 		// Only the exact type is handled; a derived instance throws instead of silently losing its
 		// extra fields.
-		if ((object)obj.GetType() != (object)typeof(Data.GameData)) {
+		if (obj.GetType() != typeof(Data.GameData)) {
 			ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Data.GameData), obj.GetType());
 		}
 		string val1 = obj.dataString;
@@ -79,7 +79,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 		while ((num = source.ReadFieldHeader()) > 0) {
 			switch (num) {
 			case 1: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference, source);
 					obj = reference;
@@ -91,17 +91,16 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				break;
 			}
 			case 2: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference2 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference2, source);
 					obj = reference2;
 				}
-				int val2 = source.ReadInt32();
-				obj.dataInt = val2;
+				obj.dataInt = source.ReadInt32();
 				break;
 			}
 			case 3: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference3 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference3, source);
 					obj = reference3;
@@ -112,10 +111,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				// length-prefixed packed block; both forms are accepted, so data written either
 				// way reads back the same.
 				if (source.WireType != ProtoBuf.WireType.String) {
-					int fieldNumber;
 					do {
 						list.Add(source.ReadInt32());
-					} while (source.TryReadFieldHeader(fieldNumber = source.FieldNumber));
+					} while (source.TryReadFieldHeader(source.FieldNumber));
 				} else {
 					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 					while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) {
@@ -123,41 +121,36 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 					}
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 				}
-				int[] val4 = val3;
 				int num2;
 				if (val3 == null) {
 					num2 = 0;
 				} else {
-					int[] array = val4;
-					num2 = array.Length;
+					num2 = val3.Length;
 				}
-				int num3 = num2;
 				// Values read now are appended after any array the object already holds rather
 				// than replacing it. For example, an existing {1, 2} plus a read of {3} gives {1,
 				// 2, 3}, so merging into a populated object grows the list.
-				int[] val5 = new int[num3 + list.Count];
-				if (num3 != 0) {
+				int[] val5 = new int[num2 + list.Count];
+				if (num2 != 0) {
 					val3.CopyTo(val5, 0);
 				}
-				list.CopyTo(val5, num3);
-				int[] val6 = val5;
-				if (val6 != null) {
-					obj.difficulty = val6;
+				list.CopyTo(val5, num2);
+				if (val5 != null) {
+					obj.difficulty = val5;
 				}
 				break;
 			}
 			case 4: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference4 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference4, source);
 					obj = reference4;
 				}
-				int val7 = source.ReadInt32();
-				obj.maxDifficultyNumber = val7;
+				obj.maxDifficultyNumber = source.ReadInt32();
 				break;
 			}
 			case 5: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference5 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference5, source);
 					obj = reference5;
@@ -165,10 +158,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				int[] val8 = obj.difficulty_plusMode;
 				List<int> list2 = new List<int>();
 				if (source.WireType != ProtoBuf.WireType.String) {
-					int fieldNumber;
 					do {
 						list2.Add(source.ReadInt32());
-					} while (source.TryReadFieldHeader(fieldNumber = source.FieldNumber));
+					} while (source.TryReadFieldHeader(source.FieldNumber));
 				} else {
 					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 					while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) {
@@ -176,28 +168,24 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 					}
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 				}
-				int[] val4 = val8;
 				int num4;
 				if (val8 == null) {
 					num4 = 0;
 				} else {
-					int[] array = val4;
-					num4 = array.Length;
+					num4 = val8.Length;
 				}
-				int num5 = num4;
-				int[] val9 = new int[num5 + list2.Count];
-				if (num5 != 0) {
+				int[] val9 = new int[num4 + list2.Count];
+				if (num4 != 0) {
 					val8.CopyTo(val9, 0);
 				}
-				list2.CopyTo(val9, num5);
-				int[] val10 = val9;
-				if (val10 != null) {
-					obj.difficulty_plusMode = val10;
+				list2.CopyTo(val9, num4);
+				if (val9 != null) {
+					obj.difficulty_plusMode = val9;
 				}
 				break;
 			}
 			case 6: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference6 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference6, source);
 					obj = reference6;
@@ -205,10 +193,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				int[] val11 = obj.seedFactory;
 				List<int> list3 = new List<int>();
 				if (source.WireType != ProtoBuf.WireType.String) {
-					int fieldNumber;
 					do {
 						list3.Add(source.ReadInt32());
-					} while (source.TryReadFieldHeader(fieldNumber = source.FieldNumber));
+					} while (source.TryReadFieldHeader(source.FieldNumber));
 				} else {
 					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 					while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) {
@@ -216,28 +203,24 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 					}
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 				}
-				int[] val4 = val11;
 				int num6;
 				if (val11 == null) {
 					num6 = 0;
 				} else {
-					int[] array = val4;
-					num6 = array.Length;
+					num6 = val11.Length;
 				}
-				int num7 = num6;
-				int[] val12 = new int[num7 + list3.Count];
-				if (num7 != 0) {
+				int[] val12 = new int[num6 + list3.Count];
+				if (num6 != 0) {
 					val11.CopyTo(val12, 0);
 				}
-				list3.CopyTo(val12, num7);
-				int[] val13 = val12;
-				if (val13 != null) {
-					obj.seedFactory = val13;
+				list3.CopyTo(val12, num6);
+				if (val12 != null) {
+					obj.seedFactory = val12;
 				}
 				break;
 			}
 			case 100: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference7 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference7, source);
 					obj = reference7;
@@ -249,7 +232,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				break;
 			}
 			default: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.GameData reference8 = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference8, source);
 					obj = reference8;
@@ -261,7 +244,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 			}
 			}
 		}
-		if ((object)obj == null) {
+		if (obj == null) {
 			Data.GameData reference9 = new Data.GameData();
 			ProtoBuf.ProtoReader.NoteObject(reference9, source);
 			obj = reference9;
@@ -273,7 +256,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	/// message.
 	/// </summary>
 	private static void Write(Data.InstantSave obj, ProtoBuf.ProtoWriter dest) {
-		if ((object)obj.GetType() != (object)typeof(Data.InstantSave)) {
+		if (obj.GetType() != typeof(Data.InstantSave)) {
 			ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Data.InstantSave), obj.GetType());
 		}
 	}
@@ -285,7 +268,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 		while ((num = source.ReadFieldHeader()) > 0) {
 			switch (num) {
 			default: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.InstantSave reference = new Data.InstantSave();
 					ProtoBuf.ProtoReader.NoteObject(reference, source);
 					obj = reference;
@@ -295,7 +278,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 			}
 			}
 		}
-		if ((object)obj == null) {
+		if (obj == null) {
 			Data.InstantSave reference2 = new Data.InstantSave();
 			ProtoBuf.ProtoReader.NoteObject(reference2, source);
 			obj = reference2;
@@ -303,7 +286,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 		return obj;
 	}
 	private static void Write(Data.Root obj, ProtoBuf.ProtoWriter dest) {
-		if ((object)obj.GetType() != (object)typeof(Data.Root)) {
+		if (obj.GetType() != typeof(Data.Root)) {
 			ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Data.Root), obj.GetType());
 		}
 		// Children are written as length-prefixed sub-messages under fields 1 and 2; a null child
@@ -328,7 +311,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 		while ((num = source.ReadFieldHeader()) > 0) {
 			switch (num) {
 			case 1: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.Root reference = new Data.Root();
 					ProtoBuf.ProtoReader.NoteObject(reference, source);
 					obj = reference;
@@ -339,16 +322,15 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				// its arrays.
 				Data.GameData val2 = Read(val1, source);
 				ProtoBuf.ProtoReader.EndSubItem(token, source);
-				Data.GameData val3 = val2;
 				// The child is assigned only if non-null; Read here never returns null, so this
 				// always replaces the reference with the merged object.
-				if ((object)val3 != null) {
-					obj.gameData = val3;
+				if (val2 != null) {
+					obj.gameData = val2;
 				}
 				break;
 			}
 			case 2: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.Root reference2 = new Data.Root();
 					ProtoBuf.ProtoReader.NoteObject(reference2, source);
 					obj = reference2;
@@ -357,14 +339,13 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 				SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 				Data.InstantSave val5 = Read(val4, source);
 				ProtoBuf.ProtoReader.EndSubItem(token, source);
-				Data.InstantSave val6 = val5;
-				if ((object)val6 != null) {
-					obj.instantSaveData = val6;
+				if (val5 != null) {
+					obj.instantSaveData = val5;
 				}
 				break;
 			}
 			default: {
-				if ((object)obj == null) {
+				if (obj == null) {
 					Data.Root reference3 = new Data.Root();
 					ProtoBuf.ProtoReader.NoteObject(reference3, source);
 					obj = reference3;
@@ -374,7 +355,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 			}
 			}
 		}
-		if ((object)obj == null) {
+		if (obj == null) {
 			Data.Root reference4 = new Data.Root();
 			ProtoBuf.ProtoReader.NoteObject(reference4, source);
 			obj = reference4;
@@ -384,7 +365,7 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	protected override int GetKeyImpl(Type type) {
 		// Returns -1 for types not in knownTypes, which tells the base model the type is not
 		// handled here.
-		return ((IList)(object)DataBuilder.knownTypes).IndexOf(type);
+		return ((IList)knownTypes).IndexOf(type);
 	}
 	/// <summary>
 	/// Keys outside 0 to 2 fall through and write nothing.
@@ -392,18 +373,15 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	protected override void Serialize(int key, object value, ProtoWriter dest) {
 		switch (key) {
 		case 0: {
-			Data.GameData obj = (Data.GameData)value;
-			DataBuilder.Write(obj, dest);
+			Write((Data.GameData)value, dest);
 			break;
 		}
 		case 1: {
-			Data.InstantSave obj2 = (Data.InstantSave)value;
-			DataBuilder.Write(obj2, dest);
+			Write((Data.InstantSave)value, dest);
 			break;
 		}
 		case 2: {
-			Data.Root obj3 = (Data.Root)value;
-			DataBuilder.Write(obj3, dest);
+			Write((Data.Root)value, dest);
 			break;
 		}
 		}
@@ -411,16 +389,13 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
 		switch (key) {
 		case 0: {
-			Data.GameData obj = (Data.GameData)value;
-			return DataBuilder.Read(obj, source);
+			return Read((Data.GameData)value, source);
 		}
 		case 1: {
-			Data.InstantSave obj2 = (Data.InstantSave)value;
-			return DataBuilder.Read(obj2, source);
+			return Read((Data.InstantSave)value, source);
 		}
 		case 2: {
-			Data.Root obj3 = (Data.Root)value;
-			return DataBuilder.Read(obj3, source);
+			return Read((Data.Root)value, source);
 		}
 		// An unknown key returns null instead of throwing.
 		default: {
