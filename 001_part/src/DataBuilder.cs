@@ -23,50 +23,50 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 		if (obj.GetType() != typeof(Data.GameData)) {
 			ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(Data.GameData), obj.GetType());
 		}
-		string val1 = obj.dataString;
-		if (val1 != null) {
+		string dataString = obj.dataString;
+		if (dataString != null) {
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
-			ProtoBuf.ProtoWriter.WriteString(val1, dest);
+			ProtoBuf.ProtoWriter.WriteString(dataString, dest);
 		}
-		int val2 = obj.dataInt;
-		if (val2 != 0) {
+		int dataInt = obj.dataInt;
+		if (dataInt != 0) {
 			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
-			ProtoBuf.ProtoWriter.WriteInt32(val2, dest);
+			ProtoBuf.ProtoWriter.WriteInt32(dataInt, dest);
 		}
 		// Arrays are written unpacked, one header per element. Any null check on elements is
 		// unnecessary since they are ints.
-		int[] val3 = obj.difficulty;
-		if (val3 != null) {
-			for (int i = 0; i < val3.Length; i++) {
+		int[] difficulty = obj.difficulty;
+		if (difficulty != null) {
+			for (int i = 0; i < difficulty.Length; i++) {
 				ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt32(val3[i], dest);
+				ProtoBuf.ProtoWriter.WriteInt32(difficulty[i], dest);
 			}
 		}
-		int val4 = obj.maxDifficultyNumber;
-		if (val4 != 0) {
+		int maxDifficultyNumber = obj.maxDifficultyNumber;
+		if (maxDifficultyNumber != 0) {
 			ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
-			ProtoBuf.ProtoWriter.WriteInt32(val4, dest);
+			ProtoBuf.ProtoWriter.WriteInt32(maxDifficultyNumber, dest);
 		}
-		int[] val5 = obj.difficulty_plusMode;
-		if (val5 != null) {
-			for (int i = 0; i < val5.Length; i++) {
+		int[] difficulty_plusMode = obj.difficulty_plusMode;
+		if (difficulty_plusMode != null) {
+			for (int i = 0; i < difficulty_plusMode.Length; i++) {
 				ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt32(val5[i], dest);
+				ProtoBuf.ProtoWriter.WriteInt32(difficulty_plusMode[i], dest);
 			}
 		}
-		int[] val6 = obj.seedFactory;
-		if (val6 != null) {
-			for (int i = 0; i < val6.Length; i++) {
+		int[] seedFactory = obj.seedFactory;
+		if (seedFactory != null) {
+			for (int i = 0; i < seedFactory.Length; i++) {
 				ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
-				ProtoBuf.ProtoWriter.WriteInt32(val6[i], dest);
+				ProtoBuf.ProtoWriter.WriteInt32(seedFactory[i], dest);
 			}
 		}
-		string val7 = obj.key;
-		if (val7 != null) {
+		string key = obj.key;
+		if (key != null) {
 			// The key uses field number 100, leaving numbers 7 to 99 free for later fields without
 			// clashing.
 			ProtoBuf.ProtoWriter.WriteFieldHeader(100, ProtoBuf.WireType.String, dest);
-			ProtoBuf.ProtoWriter.WriteString(val7, dest);
+			ProtoBuf.ProtoWriter.WriteString(key, dest);
 		}
 	}
 	/// <summary>
@@ -75,37 +75,37 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	/// fallback after the loop.
 	/// </summary>
 	private static Data.GameData Read(Data.GameData obj, ProtoBuf.ProtoReader source) {
-		int num;
-		while ((num = source.ReadFieldHeader()) > 0) {
-			switch (num) {
+		int fieldNumber;
+		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+			switch (fieldNumber) {
 			case 1: {
 				if (obj == null) {
 					Data.GameData reference = new Data.GameData();
 					ProtoBuf.ProtoReader.NoteObject(reference, source);
 					obj = reference;
 				}
-				string val1 = source.ReadString();
-				if (val1 != null) {
-					obj.dataString = val1;
+				string value = source.ReadString();
+				if (value != null) {
+					obj.dataString = value;
 				}
 				break;
 			}
 			case 2: {
 				if (obj == null) {
-					Data.GameData reference2 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference2, source);
-					obj = reference2;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
 				obj.dataInt = source.ReadInt32();
 				break;
 			}
 			case 3: {
 				if (obj == null) {
-					Data.GameData reference3 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference3, source);
-					obj = reference3;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
-				int[] val3 = obj.difficulty;
+				int[] existing = obj.difficulty;
 				List<int> list = new List<int>();
 				// Repeated ints arrive either as one header per value or as a single
 				// length-prefixed packed block; both forms are accepted, so data written either
@@ -121,121 +121,121 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 					}
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 				}
-				int num2;
-				if (val3 == null) {
-					num2 = 0;
+				int existingLength;
+				if (existing == null) {
+					existingLength = 0;
 				} else {
-					num2 = val3.Length;
+					existingLength = existing.Length;
 				}
 				// Values read now are appended after any array the object already holds rather
 				// than replacing it. For example, an existing {1, 2} plus a read of {3} gives {1,
 				// 2, 3}, so merging into a populated object grows the list.
-				int[] val5 = new int[num2 + list.Count];
-				if (num2 != 0) {
-					val3.CopyTo(val5, 0);
+				int[] merged = new int[existingLength + list.Count];
+				if (existingLength != 0) {
+					existing.CopyTo(merged, 0);
 				}
-				list.CopyTo(val5, num2);
-				if (val5 != null) {
-					obj.difficulty = val5;
+				list.CopyTo(merged, existingLength);
+				if (merged != null) {
+					obj.difficulty = merged;
 				}
 				break;
 			}
 			case 4: {
 				if (obj == null) {
-					Data.GameData reference4 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference4, source);
-					obj = reference4;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
 				obj.maxDifficultyNumber = source.ReadInt32();
 				break;
 			}
 			case 5: {
 				if (obj == null) {
-					Data.GameData reference5 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference5, source);
-					obj = reference5;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
-				int[] val8 = obj.difficulty_plusMode;
-				List<int> list2 = new List<int>();
+				int[] existing = obj.difficulty_plusMode;
+				List<int> list = new List<int>();
 				if (source.WireType != ProtoBuf.WireType.String) {
 					do {
-						list2.Add(source.ReadInt32());
+						list.Add(source.ReadInt32());
 					} while (source.TryReadFieldHeader(source.FieldNumber));
 				} else {
 					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 					while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) {
-						list2.Add(source.ReadInt32());
+						list.Add(source.ReadInt32());
 					}
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 				}
-				int num4;
-				if (val8 == null) {
-					num4 = 0;
+				int existingLength;
+				if (existing == null) {
+					existingLength = 0;
 				} else {
-					num4 = val8.Length;
+					existingLength = existing.Length;
 				}
-				int[] val9 = new int[num4 + list2.Count];
-				if (num4 != 0) {
-					val8.CopyTo(val9, 0);
+				int[] merged = new int[existingLength + list.Count];
+				if (existingLength != 0) {
+					existing.CopyTo(merged, 0);
 				}
-				list2.CopyTo(val9, num4);
-				if (val9 != null) {
-					obj.difficulty_plusMode = val9;
+				list.CopyTo(merged, existingLength);
+				if (merged != null) {
+					obj.difficulty_plusMode = merged;
 				}
 				break;
 			}
 			case 6: {
 				if (obj == null) {
-					Data.GameData reference6 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference6, source);
-					obj = reference6;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
-				int[] val11 = obj.seedFactory;
-				List<int> list3 = new List<int>();
+				int[] existing = obj.seedFactory;
+				List<int> list = new List<int>();
 				if (source.WireType != ProtoBuf.WireType.String) {
 					do {
-						list3.Add(source.ReadInt32());
+						list.Add(source.ReadInt32());
 					} while (source.TryReadFieldHeader(source.FieldNumber));
 				} else {
 					ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 					while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source)) {
-						list3.Add(source.ReadInt32());
+						list.Add(source.ReadInt32());
 					}
 					ProtoBuf.ProtoReader.EndSubItem(token, source);
 				}
-				int num6;
-				if (val11 == null) {
-					num6 = 0;
+				int existingLength;
+				if (existing == null) {
+					existingLength = 0;
 				} else {
-					num6 = val11.Length;
+					existingLength = existing.Length;
 				}
-				int[] val12 = new int[num6 + list3.Count];
-				if (num6 != 0) {
-					val11.CopyTo(val12, 0);
+				int[] merged = new int[existingLength + list.Count];
+				if (existingLength != 0) {
+					existing.CopyTo(merged, 0);
 				}
-				list3.CopyTo(val12, num6);
-				if (val12 != null) {
-					obj.seedFactory = val12;
+				list.CopyTo(merged, existingLength);
+				if (merged != null) {
+					obj.seedFactory = merged;
 				}
 				break;
 			}
 			case 100: {
 				if (obj == null) {
-					Data.GameData reference7 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference7, source);
-					obj = reference7;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
-				string val14 = source.ReadString();
-				if (val14 != null) {
-					obj.key = val14;
+				string value = source.ReadString();
+				if (value != null) {
+					obj.key = value;
 				}
 				break;
 			}
 			default: {
 				if (obj == null) {
-					Data.GameData reference8 = new Data.GameData();
-					ProtoBuf.ProtoReader.NoteObject(reference8, source);
-					obj = reference8;
+					Data.GameData reference = new Data.GameData();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
 				// Unknown field numbers are skipped, so a save written with extra fields still
 				// loads.
@@ -245,9 +245,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 			}
 		}
 		if (obj == null) {
-			Data.GameData reference9 = new Data.GameData();
-			ProtoBuf.ProtoReader.NoteObject(reference9, source);
-			obj = reference9;
+			Data.GameData reference = new Data.GameData();
+			ProtoBuf.ProtoReader.NoteObject(reference, source);
+			obj = reference;
 		}
 		return obj;
 	}
@@ -264,9 +264,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 	/// Every field is unknown to this record and skipped; the result is always a non-null instance.
 	/// </summary>
 	private static Data.InstantSave Read(Data.InstantSave obj, ProtoBuf.ProtoReader source) {
-		int num;
-		while ((num = source.ReadFieldHeader()) > 0) {
-			switch (num) {
+		int fieldNumber;
+		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+			switch (fieldNumber) {
 			default: {
 				if (obj == null) {
 					Data.InstantSave reference = new Data.InstantSave();
@@ -279,9 +279,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 			}
 		}
 		if (obj == null) {
-			Data.InstantSave reference2 = new Data.InstantSave();
-			ProtoBuf.ProtoReader.NoteObject(reference2, source);
-			obj = reference2;
+			Data.InstantSave reference = new Data.InstantSave();
+			ProtoBuf.ProtoReader.NoteObject(reference, source);
+			obj = reference;
 		}
 		return obj;
 	}
@@ -291,64 +291,64 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 		}
 		// Children are written as length-prefixed sub-messages under fields 1 and 2; a null child
 		// is omitted and left as it is on reading.
-		Data.GameData val1 = obj.gameData;
-		if (val1 != null) {
+		Data.GameData gameData = obj.gameData;
+		if (gameData != null) {
 			ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
-			SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val1, dest);
-			Write(val1, dest);
+			SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(gameData, dest);
+			Write(gameData, dest);
 			ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 		}
-		Data.InstantSave val2 = obj.instantSaveData;
-		if (val2 != null) {
+		Data.InstantSave instantSaveData = obj.instantSaveData;
+		if (instantSaveData != null) {
 			ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-			SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(val2, dest);
-			Write(val2, dest);
+			SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(instantSaveData, dest);
+			Write(instantSaveData, dest);
 			ProtoBuf.ProtoWriter.EndSubItem(token, dest);
 		}
 	}
 	private static Data.Root Read(Data.Root obj, ProtoBuf.ProtoReader source) {
-		int num;
-		while ((num = source.ReadFieldHeader()) > 0) {
-			switch (num) {
+		int fieldNumber;
+		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
+			switch (fieldNumber) {
 			case 1: {
 				if (obj == null) {
 					Data.Root reference = new Data.Root();
 					ProtoBuf.ProtoReader.NoteObject(reference, source);
 					obj = reference;
 				}
-				Data.GameData val1 = obj.gameData;
+				Data.GameData existing = obj.gameData;
 				SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
 				// Reading into the existing child merges new data into it, including appending to
 				// its arrays.
-				Data.GameData val2 = Read(val1, source);
+				Data.GameData merged = Read(existing, source);
 				ProtoBuf.ProtoReader.EndSubItem(token, source);
 				// The child is assigned only if non-null; Read here never returns null, so this
 				// always replaces the reference with the merged object.
-				if (val2 != null) {
-					obj.gameData = val2;
+				if (merged != null) {
+					obj.gameData = merged;
 				}
 				break;
 			}
 			case 2: {
 				if (obj == null) {
-					Data.Root reference2 = new Data.Root();
-					ProtoBuf.ProtoReader.NoteObject(reference2, source);
-					obj = reference2;
+					Data.Root reference = new Data.Root();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
-				Data.InstantSave val4 = obj.instantSaveData;
+				Data.InstantSave existing = obj.instantSaveData;
 				SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(source);
-				Data.InstantSave val5 = Read(val4, source);
+				Data.InstantSave merged = Read(existing, source);
 				ProtoBuf.ProtoReader.EndSubItem(token, source);
-				if (val5 != null) {
-					obj.instantSaveData = val5;
+				if (merged != null) {
+					obj.instantSaveData = merged;
 				}
 				break;
 			}
 			default: {
 				if (obj == null) {
-					Data.Root reference3 = new Data.Root();
-					ProtoBuf.ProtoReader.NoteObject(reference3, source);
-					obj = reference3;
+					Data.Root reference = new Data.Root();
+					ProtoBuf.ProtoReader.NoteObject(reference, source);
+					obj = reference;
 				}
 				source.SkipField();
 				break;
@@ -356,9 +356,9 @@ public sealed class DataBuilder : ProtoBuf.Meta.TypeModel {
 			}
 		}
 		if (obj == null) {
-			Data.Root reference4 = new Data.Root();
-			ProtoBuf.ProtoReader.NoteObject(reference4, source);
-			obj = reference4;
+			Data.Root reference = new Data.Root();
+			ProtoBuf.ProtoReader.NoteObject(reference, source);
+			obj = reference;
 		}
 		return obj;
 	}
