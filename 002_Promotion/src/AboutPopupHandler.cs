@@ -12,7 +12,7 @@ public class AboutPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     { 
         // Missing scene references are reported as soon as the popup loads rather than on first
         // use.
-        CheckInspectorMemebr();
+        CheckInspectorMember();
     }
 
     public void DoDataExchange(){} 
@@ -75,7 +75,7 @@ public class AboutPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     //------------------------------------------------------------
     // Check inspector members.
     //------------------------------------------------------------
-    private void CheckInspectorMemebr()
+    private void CheckInspectorMember()
     {
         PriveLio.Diagnostics.Debugger.Assert(cam != null, "Inspector member cam is null");
         PriveLio.Diagnostics.Debugger.Assert(curtain != null, "Inspector member curtain is null");

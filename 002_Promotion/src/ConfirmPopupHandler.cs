@@ -23,7 +23,7 @@ public class ConfirmPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     void Awake()
     { 
-        CheckInspectorMemebr();
+        CheckInspectorMember();
     }
 
     public void DoDataExchange(){} 
@@ -107,7 +107,7 @@ public class ConfirmPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     //------------------------------------------------------------
     // Check inspector members.
     //------------------------------------------------------------
-    private void CheckInspectorMemebr()
+    private void CheckInspectorMember()
     {
         PriveLio.Diagnostics.Debugger.Assert(cam != null, "Inspector member cam is null");
         PriveLio.Diagnostics.Debugger.Assert(curtain != null, "Inspector member curtain is null");

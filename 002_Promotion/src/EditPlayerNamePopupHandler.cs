@@ -21,7 +21,7 @@ public class EditPlayerNamePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//---------------------------------------------------------------------------------------------------
 	private void Awake()
 	{
-		CheckInspectorMemebr();
+		CheckInspectorMember();
 	}
 
 
@@ -76,7 +76,7 @@ public class EditPlayerNamePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	// Assertion
 	//----------------------------------------------------------------------------------------------------
-	private void CheckInspectorMemebr()
+	private void CheckInspectorMember()
 	{
 		Debugger.Assert( cam != null, "Inspector member cam is null" );
 		Debugger.Assert( curtain != null, "Inspector member curtain is null" );

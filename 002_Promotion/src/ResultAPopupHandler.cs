@@ -25,7 +25,7 @@ public class ResultAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     {
         // Checks inspector references once on Awake, so a missing reference is reported before the
         // popup is used.
-        CheckInspectorMemebr();
+        CheckInspectorMember();
     }
 
     #endregion
@@ -280,7 +280,7 @@ public class ResultAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     #region InspectorMemberCheck
 
-    void CheckInspectorMemebr()
+    void CheckInspectorMember()
     {
         PriveLio.Diagnostics.Debugger.Assert(cam != null, "Inspector member cam is null");
         PriveLio.Diagnostics.Debugger.Assert(curtain != null, "Inspector member curtain is null");

@@ -103,7 +103,7 @@ public class TutorialAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	private void Awake()
 	{
-		CheckInspectorMemebr();
+		CheckInspectorMember();
 		InitTutorialPlans();
 	}
 
@@ -373,7 +373,7 @@ public class TutorialAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	// Assertion
 	//----------------------------------------------------------------------------------------------------
-	private void CheckInspectorMemebr()
+	private void CheckInspectorMember()
 	{
 		Debugger.Assert( cam != null, "Inspector member cam is null" );
 		Debugger.Assert( curtain != null, "Inspector member curtain is null" );

@@ -21,7 +21,7 @@ public class UnlockModePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//---------------------------------------------------------------------------------------------------
 	private void Awake()
 	{
-		CheckInspectorMemebr();
+		CheckInspectorMember();
 	}
 
 
@@ -81,7 +81,7 @@ public class UnlockModePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	// Assertion
 	//----------------------------------------------------------------------------------------------------
-	private void CheckInspectorMemebr()
+	private void CheckInspectorMember()
 	{
 		Debugger.Assert( cam != null, "Inspector member cam is null" );
 		Debugger.Assert( curtain != null, "Inspector member curtain is null" );

@@ -19,7 +19,7 @@ public class UpdateNoticePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//---------------------------------------------------------------------------------------------------
 	private void Awake()
 	{
-		CheckInspectorMemebr();
+		CheckInspectorMember();
 	}
 
 
@@ -62,7 +62,7 @@ public class UpdateNoticePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	// Assertion
 	//----------------------------------------------------------------------------------------------------
-	private void CheckInspectorMemebr()
+	private void CheckInspectorMember()
 	{
 		Debugger.Assert( cam != null, "Inspector member cam is null" );
 		Debugger.Assert( curtain != null, "Inspector member curtain is null" );

@@ -30,7 +30,7 @@ public class WarningPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	private void Awake()
 	{
-		CheckInspectorMemebr();
+		CheckInspectorMember();
 	}
 
 
@@ -90,7 +90,7 @@ public class WarningPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	//----------------------------------------------------------------------------------------------------
 	// Assertion
 	//----------------------------------------------------------------------------------------------------
-	private void CheckInspectorMemebr()
+	private void CheckInspectorMember()
 	{
 		Debugger.Assert( cam != null, "Inspector member cam is null" );
 		Debugger.Assert( curtain != null, "Inspector member curtain is null" );

@@ -75,7 +75,7 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 	
 	private void Awake()
 	{
-		CheckInspectorMemebr();
+		CheckInspectorMember();
 	}
 
 	void Start()
@@ -745,7 +745,7 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 		Scene.ClosePopup("WeeklyTournamentAPopup", null);
 	}
 
-	private void CheckInspectorMemebr()
+	private void CheckInspectorMember()
 	{
 		Debugger.Assert(cam != null, "Inspector member cam is null");
 		Debugger.Assert(curtain != null, "Inspector member curtain is null");
