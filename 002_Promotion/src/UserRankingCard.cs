@@ -44,7 +44,7 @@ public class UserRankingCard : MonoBehaviour
 	/// <summary>
 	/// Ranks 1 to 3 play the medal effect.
 	/// </summary>
-	public void PlayMedalPartcle()
+	public void PlayMedalParticle()
 	{
 		medalParticle.SetActive( rank >= 1 && rank <= 3 );
 	}

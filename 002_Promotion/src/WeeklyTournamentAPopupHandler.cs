@@ -65,7 +65,7 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 	// Connection
 	private const int RETRY_COUNT = 500;
 	private const float MAX_CONNECTION_WAITING_SEC = 15.0f;
-	private const string MSG_FAIL_SEVER = "OUCH!\nSome error occurred during server connection.";
+	private const string MSG_FAIL_SERVER = "OUCH!\nSome error occurred during server connection.";
 	private const string MSG_FAIL_INTERNET = "Please check your network connection\nand try again.";
 	
 
@@ -340,7 +340,7 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 			
 			DWATTHelper.logEvent("WeeklyTournament_Test_Sec", "ERROR", st.ToString());
 			
-			ChangeViewByIndex(VIEW.FAIL_TO_CONNECT, MSG_FAIL_SEVER);
+			ChangeViewByIndex(VIEW.FAIL_TO_CONNECT, MSG_FAIL_SERVER);
 			
 			yield break;
 		}
@@ -363,7 +363,7 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 
 		if (rootTable == null)
 		{
-			ChangeViewByIndex(VIEW.FAIL_TO_CONNECT, MSG_FAIL_SEVER);
+			ChangeViewByIndex(VIEW.FAIL_TO_CONNECT, MSG_FAIL_SERVER);
 
 			yield break;
 		}
@@ -735,7 +735,7 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 		
 		foreach(GameObject go in usableItems)
 		{
-			go.GetComponent<UserRankingCard>().PlayMedalPartcle();
+			go.GetComponent<UserRankingCard>().PlayMedalParticle();
 			yield return new WaitForSeconds(0.8f);
 		}
 	}
