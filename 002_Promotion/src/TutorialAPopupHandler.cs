@@ -192,11 +192,11 @@ public class TutorialAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 	/// Only missions 0 and 2 start a board; each call takes the next plan, so the number of such
 	/// calls must not exceed tutorialPlans.Count.
 	/// </summary>
-	private void NewTutorial( int modeIndex )
+	private void NewTutorial( int missionNum )
 	{
 		int modeNum = 0;
 
-		switch( modeIndex )
+		switch( missionNum )
 		{
 		case 0:
 			modeNum = 0;
