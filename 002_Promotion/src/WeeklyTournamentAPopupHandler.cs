@@ -611,10 +611,10 @@ public class WeeklyTournamentAPopupHandler : MonoBehaviour, IPopupWnd, IHandlerB
 	{
 		for(int i = 0; i < views.Length; i ++) {
 			// At most one view is active. An index with no matching entry hides them all.
-			views[i].SetActive(((int)index) == i);
+			views[i].SetActive((int)index == i);
 		}
 		
-		((timeLeftLabels[0].transform.parent.parent.parent).gameObject).SetActive(index == VIEW.RANKING_BOARD);
+		timeLeftLabels[0].transform.parent.parent.parent.gameObject.SetActive(index == VIEW.RANKING_BOARD);
 
 		switch(index)
 		{
